@@ -696,7 +696,8 @@ namespace AuroraLaserScanner
             try
             {
                 // .zip 파일 생성
-                filePath = folderPath + string.Format("\\{0}_{1}.zip", String.Format("LDDFileFormat"), DateTime.Now.ToString("yyyyMMdd_HHmmss"));
+                Directory.CreateDirectory(folderPath);
+                filePath = Path.Combine(folderPath, string.Format("{0}_{1}.zip", String.Format("LDDFileFormat"), DateTime.Now.ToString("yyyyMMdd_HHmmss")));
                 using (FileStream zipToOpen = new FileStream(filePath, FileMode.Create))
                 {
                     using (ZipArchive archive = new ZipArchive(zipToOpen, ZipArchiveMode.Create))

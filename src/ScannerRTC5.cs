@@ -543,7 +543,7 @@ namespace AuroraLaserScanner
                 // The encoder counts are overwritten in place by the transform through the
                 // uploaded table, selected with mode 0 for XY; the returned code is not checked,
                 // so a failed transform still yields a position.
-                uint code = RTC5Wrap.transform(out EncoderX, out EncoderY, m_coordinationTransformPtr, 0);
+                uint code = RTC5Wrap.transform(ref EncoderX, ref EncoderY, m_coordinationTransformPtr, 0);
 
                 // Integer encoder counts are divided by the XY scale factor to give field units,
                 // the inverse of the scaling used when commanding jumps and marks.
@@ -575,7 +575,7 @@ namespace AuroraLaserScanner
 
                 // The Z count goes in as the first slot with the second slot zeroed, and transform
                 // mode 1 selects the Z path of the coordinate table.
-                uint code = RTC5Wrap.transform(out EncoderZ[0], out EncoderZ[1], m_coordinationTransformPtr, 1);
+                uint code = RTC5Wrap.transform(ref EncoderZ[0], ref EncoderZ[1], m_coordinationTransformPtr, 1);
 
                 // The transformed Z value is divided by 16 with integer division before scaling,
                 // so any remainder below 16 counts is dropped; for example 1615 becomes 100 before

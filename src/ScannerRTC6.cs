@@ -482,9 +482,8 @@ namespace AuroraLaserScanner
                 RTC6Wrap.n_control_command(m_deviceNo, m_PrimaryHeadNo, 2, 0x501);
                 int tempEncY = RTC6Wrap.n_get_value(m_deviceNo, 2);
 
-                // Both encoder variables are passed as out, so the values read above do not reach
-                // transform(). The result x and y come only from what transform writes back.
-                uint err = RTC6Wrap.transform(out tempEncX, out tempEncY, m_coordinationTransformPtr, 0);
+                // The values read above are mapped in place by transform().
+                uint err = RTC6Wrap.transform(ref tempEncX, ref tempEncY, m_coordinationTransformPtr, 0);
 
                 x = tempEncX / m_ScaleXYFactor;
                 y = tempEncY / m_ScaleXYFactor;
@@ -505,7 +504,7 @@ namespace AuroraLaserScanner
                 tempEncZ[0] = RTC6Wrap.n_get_value(m_deviceNo, 4);
                 tempEncZ[1] = 0;
 
-                RTC6Wrap.transform(out tempEncZ[0], out tempEncZ[1], m_coordinationTransformPtr, 1);
+                RTC6Wrap.transform(ref tempEncZ[0], ref tempEncZ[1], m_coordinationTransformPtr, 1);
                 // The extra division by 16 converts the Z readback to the same bit units as
                 // m_ScaleZFactor before the conversion to millimetres.
                 z = tempEncZ[0] / 16 / m_ScaleZFactor;
@@ -1081,14 +1080,14 @@ namespace AuroraLaserScanner
             RTC6Wrap.n_set_laser_timing(m_deviceNo, periodUs, laser1PulseWidthBits, laser2PulseWidthBits, 1);
         }
 
-        public override void SetLaserPulse(uint halfPeriod, uint laserPulseLength)
+        public override void SetLaserPulse(uint periodHz, uint laserPulseLength)
         {
-            // Empty Function
+            uint periodUs = (uint)((32 / (double)periodHz) * 1000000);
+            RTC6Wrap.n_set_laser_pulses(m_deviceNo, periodUs, laserPulseLength * 64);
         }
 
         /// <summary>
-        /// Uses the same period and width encoding as SetLaserTiming, but the call goes through
-        /// RTC5Wrap, not RTC6Wrap.
+        /// Uses the same period and width encoding as SetLaserTiming.
         /// </summary>
         public override void SetLaserPulseCtrl(uint periodHz, uint laserPulseLength)
         {
@@ -1098,7 +1097,7 @@ namespace AuroraLaserScanner
             periodUs = (uint)((32 / (double)periodHz) * 1000000);
             laserPulseWidthBits = laserPulseLength * 64;
 
-            RTC5Wrap.n_set_laser_pulses_ctrl(m_deviceNo,periodUs, laserPulseWidthBits);
+            RTC6Wrap.n_set_laser_pulses_ctrl(m_deviceNo,periodUs, laserPulseWidthBits);
         }
 
         public override void SetStandby(uint periodHz, uint laserPulseWidthUs)
