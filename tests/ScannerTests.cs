@@ -66,6 +66,11 @@ namespace AuroraLaserScanner.Tests
             return scanner;
         }
 
+        private static void SetTrigger(Scanner scanner)
+        {
+            scanner.SetTrigger(10, eRecordSignal.Encoder0, eRecordSignal.Encoder1, eRecordSignal.AnalogOut1, eRecordSignal.AnalogOut2);
+        }
+
         private static string[] SavedLines(Scanner scanner, string folder)
         {
             return File.ReadAllLines(scanner.GetLatestFile(folder));
@@ -337,7 +342,7 @@ namespace AuroraLaserScanner.Tests
         public void SaveRecordWritesTheSignalRecording()
         {
             Scanner scanner = Activate(Config(eRTCType.RTC5));
-            scanner.SetTrigger(10, eRecordSignal.Encoder0, eRecordSignal.Encoder1, eRecordSignal.AnalogOut1, eRecordSignal.AnalogOut2);
+            SetTrigger(scanner);
             scanner.JumpAbs(1, 2, eFunctionType.LIST);
             scanner.MarkAbs(3, 4);
             scanner.SaveRecord("Signal");
@@ -355,7 +360,7 @@ namespace AuroraLaserScanner.Tests
         public void CoordinateRecordKeepsLaserOnSamplesAndAdvancesTheWeldId()
         {
             Scanner scanner = Activate(Config(eRTCType.RTC5));
-            scanner.SetTrigger(10, eRecordSignal.Encoder0, eRecordSignal.Encoder1, eRecordSignal.AnalogOut1, eRecordSignal.AnalogOut2);
+            SetTrigger(scanner);
             scanner.JumpAbs(1, 1, eFunctionType.LIST);
             scanner.MarkAbs(2.5, 2);
             scanner.MarkAbs(3, 3);
@@ -377,11 +382,11 @@ namespace AuroraLaserScanner.Tests
         {
             Scanner scanner = Activate(Config(eRTCType.RTC5));
             scanner.InitializeRecord();
-            scanner.SetTrigger(10, eRecordSignal.Encoder0, eRecordSignal.Encoder1, eRecordSignal.AnalogOut1, eRecordSignal.AnalogOut2);
+            SetTrigger(scanner);
             scanner.JumpAbs(1, 1, eFunctionType.LIST);
             scanner.MarkAbs(2, 2);
             scanner.StackRecord();
-            scanner.SetTrigger(10, eRecordSignal.Encoder0, eRecordSignal.Encoder1, eRecordSignal.AnalogOut1, eRecordSignal.AnalogOut2);
+            SetTrigger(scanner);
             scanner.MarkAbs(3, 3);
             scanner.StackRecord();
             scanner.SaveStackRecord("Stack");
