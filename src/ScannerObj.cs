@@ -161,16 +161,20 @@ namespace AuroraLaserScanner
 
         /// <summary>
         /// Takes the device number from the config before Open, so the subclass Open can address
-        /// the right card. Open's return code is ignored, and Initialize always returns 0 whatever
-        /// Open reports. Scale factors and head and encoder settings are copied only after Open is
-        /// called.
+        /// the right card. An Open code other than 0 or 2, the two codes Open accepts, is returned
+        /// before anything else is set. Scale factors and head and encoder settings are copied
+        /// only after Open is called.
         /// </summary>
         public virtual int Initialize(ScannerConfig config)
         {
             // ScannerId is cast through int to uint, so a negative id would become a large
             // unsigned device number.
             m_deviceNo = (uint)((int)config.ScannerId);
-            Open();
+            uint code = Open();
+            if (code != 0 && code != 2)
+            {
+                return (int)code;
+            }
             SetXYScaleFactor(config);
             SetConfigParameter(config);
             return 0;

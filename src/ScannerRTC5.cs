@@ -470,10 +470,7 @@ namespace AuroraLaserScanner
             int posX = Convert.ToInt32(x * m_ScaleXYFactor);
             int posY = Convert.ToInt32(y * m_ScaleXYFactor);
 
-            // The relative arc sends its offset through the absolute arc call while the tracked
-            // command position is advanced as if relative, so the card and CommandPosX/CommandPosY
-            // can disagree after this call.
-            RTC5Wrap.n_arc_abs(m_deviceNo, posX, posY, angle * -1);
+            RTC5Wrap.n_arc_rel(m_deviceNo, posX, posY, angle * -1);
         }
 
         /// <summary>
@@ -596,10 +593,8 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void WriteDA(uint portNo, float value, eFunctionType type = eFunctionType.COMMAND)
         {
-            // The 0 to 10000 input is scaled to 0 to 4095, so 10000 gives 40950 rather than 4095;
-            // values above 1000 exceed 12 bits. A negative value wraps when cast to uint instead
-            // of stopping the port.
-            uint data = (uint)(value * 40.95); // 10,000 -> 4095 으로 맵핑함
+            // A negative value gives 0, which stops the port.
+            uint data = value < 0 ? 0 : (uint)(value * 4095 / 10000); // 10,000 -> 4095 으로 맵핑함
 
             if (type == eFunctionType.COMMAND)
             {

@@ -412,8 +412,7 @@ namespace AuroraLaserScanner
         }
 
         /// <summary>
-        /// The tracked position is updated by the relative amount, yet the scaled delta is passed
-        /// to n_arc_abs, an absolute call.
+        /// The tracked position and the card both move by the relative amount.
         /// </summary>
         public override void ArcRel(double x, double y, double angle)
         {
@@ -422,7 +421,7 @@ namespace AuroraLaserScanner
             int scanPosX = Convert.ToInt32(x * m_ScaleXYFactor);
             int scanPosY = Convert.ToInt32(y * m_ScaleXYFactor);
 
-            RTC6Wrap.n_arc_abs(m_deviceNo, scanPosX, scanPosY, angle * -1.0);
+            RTC6Wrap.n_arc_rel(m_deviceNo, scanPosX, scanPosY, angle * -1.0);
         }
 
         /// <summary>
@@ -517,11 +516,11 @@ namespace AuroraLaserScanner
 
         /// <summary>
         /// A value of 0 to 100 percent maps onto a 12-bit DAC: 100 * 40.95 = 4095. The cast
-        /// truncates, so 50 gives 2047, and negative inputs are not clamped.
+        /// truncates, so 50 gives 2047, and a negative input gives 0.
         /// </summary>
         public override void WriteDA(uint portNo, float value, eFunctionType type = eFunctionType.COMMAND)
         {
-            uint da = (uint)(value * 40.95);
+            uint da = value < 0 ? 0 : (uint)(value * 40.95);
 
             // Type : command
             if (type == eFunctionType.COMMAND)
@@ -1436,8 +1435,7 @@ namespace AuroraLaserScanner
 
         public override void SetPortDefault(uint port, uint value)
         {
-            // Unlike the other RTC6 calls, this goes through RTC5Wrap and takes no device number.
-            RTC5Wrap.set_port_default(port, value);
+            RTC6Wrap.n_set_port_default(m_deviceNo, port, value);
         }
 
         public override void SetLaserPinOut(uint pins)

@@ -2,7 +2,8 @@
 // RTC6Wrap. It holds only the calls the driver makes. Every call writes one line name(args) to
 // the console and is kept in Calls. The card keeps its position in bits, runs lists at once,
 // records a sample per jump (laser 0) or mark (laser 1) while a trigger is set, and reports the
-// encoder counts that a test or the example puts in EncoderX and EncoderY.
+// encoder counts that a test or the example puts in EncoderX and EncoderY. Opening returns
+// InitCode, 0 unless a test sets it.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -20,7 +21,7 @@ namespace AuroraLaserScanner
         public static uint init_rtc5_dll()
         {
             Call(nameof(init_rtc5_dll));
-            return 0;
+            return InitCode;
         }
 
         public static void free_rtc5_dll()
@@ -47,7 +48,7 @@ namespace AuroraLaserScanner
         public static uint init_rtc6_dll()
         {
             Call(nameof(init_rtc6_dll));
-            return 0;
+            return InitCode;
         }
 
         public static void free_rtc6_dll()
@@ -83,6 +84,8 @@ namespace AuroraLaserScanner
     public class RTCWrap<TCard>
     {
         public static readonly List<string> Calls = new List<string>();
+
+        public static uint InitCode;
 
         public static int EncoderX;
 
@@ -247,6 +250,12 @@ namespace AuroraLaserScanner
         {
             Call(nameof(n_arc_abs), n, x, y, angle);
             MoveTo(x, y, 1);
+        }
+
+        public static void n_arc_rel(uint n, int x, int y, double angle)
+        {
+            Call(nameof(n_arc_rel), n, x, y, angle);
+            MoveTo(m_x + x, m_y + y, 1);
         }
 
         public static void n_para_jump_abs(uint n, int x, int y, uint para)

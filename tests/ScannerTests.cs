@@ -194,9 +194,9 @@ namespace AuroraLaserScanner.Tests
         }
 
         [Theory]
-        [InlineData(eRTCType.RTC5)]
-        [InlineData(eRTCType.RTC6)]
-        public void LaserAndScannerSettingsReachTheCardInItsUnits(eRTCType type)
+        [InlineData(eRTCType.RTC5, 10000f)]
+        [InlineData(eRTCType.RTC6, 100f)]
+        public void LaserAndScannerSettingsReachTheCardInItsUnits(eRTCType type, float fullScaleDA)
         {
             Scanner scanner = Activate(Config(type));
             scanner.SetLaserTiming(20000, 2.5, 5);
@@ -215,8 +215,9 @@ namespace AuroraLaserScanner.Tests
             scanner.DisableLaser();
             scanner.SetLaserPinOut(3);
             scanner.SetLaserPinOutList(1);
-            scanner.WriteDA(1, 100);
-            scanner.WriteDA(2, 50, eFunctionType.LIST);
+            scanner.WriteDA(1, fullScaleDA);
+            scanner.WriteDA(2, fullScaleDA / 2, eFunctionType.LIST);
+            scanner.WriteDA(3, -1);
             scanner.SetVectorControl(10, 7);
 
             Assert.Equal(new[]
@@ -239,6 +240,7 @@ namespace AuroraLaserScanner.Tests
                 "set_laser_pin_out_list(1)",
                 "n_write_da_x(1, 1, 4095)",
                 "n_write_da_x_list(1, 2, 2047)",
+                "n_write_da_x(1, 3, 0)",
                 "n_set_vector_control(1, 10, 7)"
             }, Calls(type));
         }
@@ -336,6 +338,16 @@ namespace AuroraLaserScanner.Tests
             Assert.Equal(-3000000, scanner.Initialize(missingProgram));
             Assert.NotEqual(0u, scanner.GetLastError());
             Assert.Equal(0, scanner.Initialize(Config(eRTCType.RTC5)));
+
+            RTC5Wrap.InitCode = 1;
+            try
+            {
+                Assert.Equal(1, scanner.Initialize(Config(eRTCType.RTC5)));
+            }
+            finally
+            {
+                RTC5Wrap.InitCode = 0;
+            }
         }
 
         [Fact]
