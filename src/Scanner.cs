@@ -549,10 +549,7 @@ namespace AuroraLaserScanner
                 if (isRecordLDD)
                 {
                     folderPath = Path.Combine(path, "_device", "_scanner", "Record", "Coordinate");
-                    // This path uses only second resolution, unlike the plain record. Two
-                    // coordinate saves within one second with the same prefix produce the same
-                    // file name.
-                    filePath = folderPath + string.Format("\\{0}_{1}.csv", str1, DateTime.Now.ToString("yyyyMMdd_HHmmss"));
+                    filePath = folderPath + string.Format("\\{0}_{1}.csv", str1, DateTime.Now.ToString("yyyyMMdd_HHmmss.fff"));
                     dataTable.Columns.Add(new DataColumn("Sequence ID", typeof(int)));
                     dataTable.Columns.Add(new DataColumn("Weld ID", typeof(int)));
                     dataTable.Columns.Add(new DataColumn("Laser State(ON:1/OFF:0)", typeof(int)));
@@ -562,11 +559,11 @@ namespace AuroraLaserScanner
                     dataTable.Columns.Add(new DataColumn("Head X(mm)", typeof(double)));
                     dataTable.Columns.Add(new DataColumn("Head Y(mm)", typeof(double)));
 
-                    // Samples with the laser off (channel 3 equal to 0) are dropped. Each 0→1
-                    // transition advances to the next weld ID, so the first laser-on sample uses
-                    // index 0. Example: with channel 3 = 0,1,1,0,1, the rows are weld IDs[0],
-                    // IDs[0], IDs[1]. The list needs at least as many entries as there are
-                    // laser-on runs.
+                    // Samples with the laser off (channel 3 equal to 0) are dropped. Each change
+                    // from 0 to a nonzero value advances to the next weld ID, so the first
+                    // laser-on sample uses index 0. Example: with channel 3 = 0,1,1,0,1, the rows
+                    // are weld IDs[0], IDs[0], IDs[1]. The list needs at least as many entries as
+                    // there are laser-on runs.
                     for (int i = 0; i < Source1.Length; i++)
                     {
                         if (Source3[i] == 0)
@@ -575,10 +572,7 @@ namespace AuroraLaserScanner
                         }
                         else
                         {
-                            // A nonzero value other than 1 keeps the current weld index. If such a
-                            // value appears before any 1, the index stays 0 and the lookup at
-                            // index −1 throws.
-                            if (LasetOnState != Source3[i] && Source3[i] == 1)
+                            if (LasetOnState == 0)
                             {
                                 LasetOnState = Source3[i];
                                 CoordinateIDIdx += 1;

@@ -112,36 +112,36 @@ namespace AuroraLaserScanner
             code = LoadProgramFile(config.ProgramFile);
             if (code != 0)
             {
-                Log.E(string.Format(
+                Log.E(
                     "ERR_SCANNER_FAIL_TO_LOAD_PROGRAM_FILE" + ";" +
-                        "ERROR CODE" + ":" + code.ToString() + ","+"FILE"+":" + config.ProgramFile));
+                        "ERROR CODE" + ":" + code.ToString() + ","+"FILE"+":" + config.ProgramFile);
                 // Each load failure is logged and returns -3000000, leaving the remaining setup
                 // steps undone.
                 return -3000000;
             }
-            Log.D(string.Format("[RTC5ScannerUnit] Program 파일(" + config.ProgramFile + ") 로딩"));
+            Log.D("[RTC5ScannerUnit] Program 파일(" + config.ProgramFile + ") 로딩");
 
             // Correction 파일 로딩(카드 내부 Memory에 Correction 파일을 올림.)
             code = LoadCorrectionFile(config.CorrectionFile, 1, config.Use3DMode);
             if (code != 0)
             {
-                Log.E(string.Format(
+                Log.E(
                     "ERR_SCANNER_FAIL_TO_LOAD_CORRECTION_FILE" + ";" +
-                        "ERROR CODE" + ":" + code.ToString() + "," + "FILE" + ":" + config.CorrectionFile));
+                        "ERROR CODE" + ":" + code.ToString() + "," + "FILE" + ":" + config.CorrectionFile);
                 return -3000000;
             }
-            Log.D(string.Format("[RTC5ScannerUnit] Correction 파일(" + config.CorrectionFile + ") 로딩"));
+            Log.D("[RTC5ScannerUnit] Correction 파일(" + config.CorrectionFile + ") 로딩");
 
             // Laser Correction 파일 로딩(카드 내부 Memory에 Correction 파일을 올림.)
             code = LoadCorrectionFile(config.LaserCorrectionFile, 2, config.Use3DMode);
             if (code != 0)
             {
-                Log.E(string.Format(
+                Log.E(
                     "ERR_SCANNER_FAIL_TO_LOAD_CORRECTION_FILE" + ";" +
-                        "ERROR CODE" + ":" + code.ToString() + "," + "FILE" + ":" + config.LaserCorrectionFile));
+                        "ERROR CODE" + ":" + code.ToString() + "," + "FILE" + ":" + config.LaserCorrectionFile);
                 return -3000000;
             }
-            Log.D(string.Format("[RTC5ScannerUnit] Correction 파일(" + config.LaserCorrectionFile + ") 로딩"));
+            Log.D("[RTC5ScannerUnit] Correction 파일(" + config.LaserCorrectionFile + ") 로딩");
 
             //Correction 파일 중 1번 Correction 파일을 Table로 설정.
             SelectCorrectionTable(1);

@@ -103,11 +103,11 @@ namespace AuroraLaserScanner
             if (errCode != 0)
             {
                 // Error handling.
-                Log.E(string.Format(string.Format("ERR_SCANNER_FAIL_TO_LOAD_PROGRAM_FILE;ERROR CODE:{0},FILE:{1}",
-                    errCode, config.ProgramFile)), "Initialize");
+                Log.E(string.Format("ERR_SCANNER_FAIL_TO_LOAD_PROGRAM_FILE;ERROR CODE:{0},FILE:{1}",
+                    errCode, config.ProgramFile), "Initialize");
                 return -3000000;
             }
-            Log.D(string.Format("[RTC6ScannerUnit] Program 파일(" + config.ProgramFile + ") 로딩"), "Initialize");
+            Log.D("[RTC6ScannerUnit] Program 파일(" + config.ProgramFile + ") 로딩", "Initialize");
 
             // Acquire RTC6
             errCode = RTC6Wrap.acquire_rtc(m_deviceNo);
@@ -126,11 +126,11 @@ namespace AuroraLaserScanner
             if (errCode != 0)
             {
                 // Error handling.
-                Log.E(string.Format(string.Format("ERR_SCANNER_FAIL_TO_LOAD_CORRECTION_FILE;ERROR CODE:{0},FILE:{1}",
-                    errCode, config.CorrectionFile)), "Initialize");
+                Log.E(string.Format("ERR_SCANNER_FAIL_TO_LOAD_CORRECTION_FILE;ERROR CODE:{0},FILE:{1}",
+                    errCode, config.CorrectionFile), "Initialize");
                 return -3000000;
             }
-            Log.D(string.Format("[RTC6ScannerUnit] Correction 파일(" + config.CorrectionFile + ") 로딩"), "Initialize");
+            Log.D("[RTC6ScannerUnit] Correction 파일(" + config.CorrectionFile + ") 로딩", "Initialize");
 
             // The laser correction file goes into table 2. Table 1, loaded above, is the one
             // selected for use.
@@ -139,11 +139,11 @@ namespace AuroraLaserScanner
             if (errCode != 0)
             {
                 // Error handling.
-                Log.E(string.Format(string.Format("ERR_SCANNER_FAIL_TO_LOAD_CORRECTION_FILE;ERROR CODE:{0},FILE:{1}",
-                    errCode, config.LaserCorrectionFile)), "Initialize");
+                Log.E(string.Format("ERR_SCANNER_FAIL_TO_LOAD_CORRECTION_FILE;ERROR CODE:{0},FILE:{1}",
+                    errCode, config.LaserCorrectionFile), "Initialize");
                 return -3000000;
             }
-            Log.D(string.Format("[RTC6ScannerUnit] Correction 파일(" + config.LaserCorrectionFile + ") 로딩"), "Initialize");
+            Log.D("[RTC6ScannerUnit] Correction 파일(" + config.LaserCorrectionFile + ") 로딩", "Initialize");
 
 
             // Correction Table 1 선택
