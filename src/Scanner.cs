@@ -34,7 +34,7 @@ namespace AuroraLaserScanner
 
             // Simulation is on if either the constructor flag or the per-device config flag is
             // set. The constructor flag cannot be overridden by config.
-            IsSimul = _isSimulBySetting || (Config as ScannerConfig).IsDeviceSimul;
+            IsSimul = _isSimulBySetting || Config.IsDeviceSimul;
 
             if (IsSimul)
             {
@@ -488,10 +488,10 @@ namespace AuroraLaserScanner
 
                 // Channel numbers 1 to 4 line up with RecordSignalType1 to RecordSignalType4 for
                 // the column headers. All four arrays are assumed to hold pCount samples.
-                _scannerObj.GetWaveForm(1, (uint)pCount, out Source1);
-                _scannerObj.GetWaveForm(2, (uint)pCount, out Source2);
-                _scannerObj.GetWaveForm(3, (uint)pCount, out Source3);
-                _scannerObj.GetWaveForm(4, (uint)pCount, out Source4);
+                _scannerObj.GetWaveForm(1, pCount, out Source1);
+                _scannerObj.GetWaveForm(2, pCount, out Source2);
+                _scannerObj.GetWaveForm(3, pCount, out Source3);
+                _scannerObj.GetWaveForm(4, pCount, out Source4);
 
                 DataTable dataTable = new DataTable();
 
@@ -539,10 +539,10 @@ namespace AuroraLaserScanner
                 int[] Source3 = new int[pCount];
                 int[] Source4 = new int[pCount];
 
-                _scannerObj.GetWaveForm(1, (uint)pCount, out Source1);
-                _scannerObj.GetWaveForm(2, (uint)pCount, out Source2);
-                _scannerObj.GetWaveForm(3, (uint)pCount, out Source3);
-                _scannerObj.GetWaveForm(4, (uint)pCount, out Source4);
+                _scannerObj.GetWaveForm(1, pCount, out Source1);
+                _scannerObj.GetWaveForm(2, pCount, out Source2);
+                _scannerObj.GetWaveForm(3, pCount, out Source3);
+                _scannerObj.GetWaveForm(4, pCount, out Source4);
 
                 DataTable dataTable = new DataTable();
 
@@ -647,10 +647,10 @@ namespace AuroraLaserScanner
                 int[] Source3 = new int[pCount];
                 int[] Source4 = new int[pCount];
 
-                _scannerObj.GetWaveForm(1, (uint)pCount, out Source1);
-                _scannerObj.GetWaveForm(2, (uint)pCount, out Source2);
-                _scannerObj.GetWaveForm(3, (uint)pCount, out Source3);
-                _scannerObj.GetWaveForm(4, (uint)pCount, out Source4);
+                _scannerObj.GetWaveForm(1, pCount, out Source1);
+                _scannerObj.GetWaveForm(2, pCount, out Source2);
+                _scannerObj.GetWaveForm(3, pCount, out Source3);
+                _scannerObj.GetWaveForm(4, pCount, out Source4);
 
                 for (int i = 0; i < Source1.Length; i++)
                 {

@@ -167,9 +167,8 @@ namespace AuroraLaserScanner
         /// </summary>
         public virtual int Initialize(ScannerConfig config)
         {
-            // ScannerId is cast through int to uint, so a negative id would become a large
-            // unsigned device number.
-            m_deviceNo = (uint)((int)config.ScannerId);
+            // A negative ScannerId would become a large unsigned device number.
+            m_deviceNo = (uint)config.ScannerId;
             uint code = Open();
             if (code != 0 && code != 2)
             {
@@ -420,9 +419,9 @@ namespace AuroraLaserScanner
                 timeSpan = DateTime.Now.Subtract(now);
                 // timeOut is in seconds. For example, a timeOut of 5 gives 5000 ms, and the loop
                 // leaves once more than 5000 ms have elapsed. A timeOut of 0 or less ends the wait
-                // on the first pass after any time has passed. timeOut * 1000 is computed in int
-                // before the cast, so it wraps for values above int.MaxValue / 1000.
-                if ((double)(timeOut * 1000) < timeSpan.TotalMilliseconds)
+                // on the first pass after any time has passed. timeOut * 1000 is computed in int,
+                // so it wraps for values above int.MaxValue / 1000.
+                if (timeOut * 1000 < timeSpan.TotalMilliseconds)
                 {
                     logger.E("ERR_SCANNER_TIMEOUT_FOR_LIST_CMP", "WaitForListTaskCompleted");
                     break;

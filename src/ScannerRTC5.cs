@@ -643,8 +643,8 @@ namespace AuroraLaserScanner
             {
                 if (m_MarkingOnTheFlyEncoderResolutionRotate != 0)
                 {
-                    encoderX = encoderXTemp * 360f / (double)m_MarkingOnTheFlyEncoderResolutionRotate;
-                    encoderY = encoderYTemp * 360f / (double)m_MarkingOnTheFlyEncoderResolutionRotate;
+                    encoderX = encoderXTemp * 360f / m_MarkingOnTheFlyEncoderResolutionRotate;
+                    encoderY = encoderYTemp * 360f / m_MarkingOnTheFlyEncoderResolutionRotate;
                 }
                 else
                 {
@@ -709,10 +709,10 @@ namespace AuroraLaserScanner
             // resolution, so a zero value gives infinity or NaN instead of 0.
             if (rotateMode == true)
             {
-                encoder0_0 = (temp0_0 * 360f) / (double)m_MarkingOnTheFlyEncoderResolutionRotate;
-                encoder1_0 = (temp1_0 * 360f) / (double)m_MarkingOnTheFlyEncoderResolutionRotate;
-                encoder0_1 = (temp0_1 * 360f) / (double)m_MarkingOnTheFlyEncoderResolutionRotate;
-                encoder1_1 = (temp1_1 * 360f) / (double)m_MarkingOnTheFlyEncoderResolutionRotate;
+                encoder0_0 = (temp0_0 * 360f) / m_MarkingOnTheFlyEncoderResolutionRotate;
+                encoder1_0 = (temp1_0 * 360f) / m_MarkingOnTheFlyEncoderResolutionRotate;
+                encoder0_1 = (temp0_1 * 360f) / m_MarkingOnTheFlyEncoderResolutionRotate;
+                encoder1_1 = (temp1_1 * 360f) / m_MarkingOnTheFlyEncoderResolutionRotate;
             }
         }
 
@@ -911,7 +911,7 @@ namespace AuroraLaserScanner
             // The resolution is scaled to card bits per count: resolution × XY scale / 1000. A
             // result of 0 is let through to switch the axis off, while any nonzero magnitude must
             // lie between 1/256 and 16000.
-            double n_encoder_x = encoderResolution * (double)m_ScaleXYFactor / 1000.0f;
+            double n_encoder_x = encoderResolution * m_ScaleXYFactor / 1000.0f;
             if (n_encoder_x != 0)
             {
                 if (Math.Abs(n_encoder_x) < 0.00390625 || Math.Abs(n_encoder_x) > 16000)
@@ -927,7 +927,7 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void SetFlyY(double encoderResolution)
         {
-            double n_encoder_y = encoderResolution * (double)m_ScaleXYFactor / 1000.0f;
+            double n_encoder_y = encoderResolution * m_ScaleXYFactor / 1000.0f;
             if (n_encoder_y != 0)
             {
                 if (Math.Abs(n_encoder_y) < 0.00390625 || Math.Abs(n_encoder_y) > 16000)
@@ -989,8 +989,8 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void ActivateFlyXY(double encoderResolutionX, double encoderResolutionY)
         {
-            double n_encoder_x = encoderResolutionX * (double)m_ScaleXYFactor / 1000.0f;
-            double n_encoder_y = encoderResolutionY * (double)m_ScaleXYFactor / 1000.0f;
+            double n_encoder_x = encoderResolutionX * m_ScaleXYFactor / 1000.0f;
+            double n_encoder_y = encoderResolutionY * m_ScaleXYFactor / 1000.0f;
 
             // X and Y are checked in turn with the same 1/256 to 16000 window, so the first axis
             // out of range throws before anything is sent to the card.
@@ -1046,7 +1046,7 @@ namespace AuroraLaserScanner
             int param1 = Convert.ToInt32(posX * m_ScaleXYFactor);
             int param2 = Convert.ToInt32(posY * m_ScaleXYFactor);
 
-            RTC5Wrap.n_park_position(m_deviceNo, (uint)((int)type), param1, param2);
+            RTC5Wrap.n_park_position(m_deviceNo, (uint)type, param1, param2);
         }
 
         /// <summary>
@@ -1070,7 +1070,7 @@ namespace AuroraLaserScanner
             int param1 = Convert.ToInt32(posX * m_ScaleXYFactor);
             int param2 = Convert.ToInt32(posY * m_ScaleXYFactor);
 
-            RTC5Wrap.n_park_return(m_deviceNo, (uint)((int)type), param1, param2);
+            RTC5Wrap.n_park_return(m_deviceNo, (uint)type, param1, param2);
         }
 
         /// <summary>
@@ -1139,7 +1139,7 @@ namespace AuroraLaserScanner
         {
             // Speed in units per second is scaled to bits per millisecond: speed × XY scale /
             // 1000, so 1000 at a scale of 100 gives 100.
-            double jumpSpeed = speed * (double)m_ScaleXYFactor / 1000.0f;
+            double jumpSpeed = speed * m_ScaleXYFactor / 1000.0f;
             RTC5Wrap.n_set_jump_speed_ctrl(m_deviceNo, jumpSpeed);
         }
 
@@ -1148,7 +1148,7 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void SetJumpSpeed(double speed)
         {
-            double jumpSpeed = speed * (double)m_ScaleXYFactor / 1000.0f;
+            double jumpSpeed = speed * m_ScaleXYFactor / 1000.0f;
             RTC5Wrap.n_set_jump_speed(m_deviceNo, jumpSpeed);
         }
 
@@ -1160,7 +1160,7 @@ namespace AuroraLaserScanner
         /// </param>
         public override void SetMarkSpeed(double speed)
         {
-            double markSpeed = speed * (double)m_ScaleXYFactor / 1000.0f;
+            double markSpeed = speed * m_ScaleXYFactor / 1000.0f;
 
             RTC5Wrap.n_set_mark_speed(m_deviceNo, markSpeed);
         }
@@ -1962,7 +1962,7 @@ namespace AuroraLaserScanner
         public override uint LoadCorrectionFile(string fileName, uint correctionNo, bool use3DMode)
         {
              // The correction dimension must match the mode, 3 for 3D and 2 otherwise.
-             uint dimension = use3DMode ? (uint)3 : (uint)2;
+             uint dimension = use3DMode ? 3u : 2u;
             return RTC5Wrap.n_load_correction_file(m_deviceNo, fileName, correctionNo, dimension);
         }
 

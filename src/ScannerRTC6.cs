@@ -642,7 +642,7 @@ namespace AuroraLaserScanner
 
             int tickValue = Convert.ToInt32(position * 1000 / m_MarkingOnTheFlyEncoderResolutionX);
 
-            RTC6Wrap.n_wait_for_encoder(m_deviceNo, tickValue, (uint)0);
+            RTC6Wrap.n_wait_for_encoder(m_deviceNo, tickValue, 0);
 
         }
 
@@ -655,7 +655,7 @@ namespace AuroraLaserScanner
 
             int tickValue = Convert.ToInt32(position * 1000 / m_MarkingOnTheFlyEncoderResolutionY);
 
-            RTC6Wrap.n_wait_for_encoder(m_deviceNo, tickValue, (uint)1);
+            RTC6Wrap.n_wait_for_encoder(m_deviceNo, tickValue, 1);
 
         }
 
@@ -725,7 +725,7 @@ namespace AuroraLaserScanner
 
             int tickValue = Convert.ToInt32(position * 1000 / encoderResolution);
 
-            RTC6Wrap.n_wait_for_encoder_mode(m_deviceNo, tickValue, (uint)0, (int)mode);
+            RTC6Wrap.n_wait_for_encoder_mode(m_deviceNo, tickValue, 0, (int)mode);
 
         }
 
@@ -742,7 +742,7 @@ namespace AuroraLaserScanner
 
             int tickValue = Convert.ToInt32(position * 1000 / encoderResolution);
 
-            RTC6Wrap.n_wait_for_encoder_mode(m_deviceNo, tickValue, (uint)1, (int)mode);
+            RTC6Wrap.n_wait_for_encoder_mode(m_deviceNo, tickValue, 1, (int)mode);
 
         }
 
@@ -1355,7 +1355,7 @@ namespace AuroraLaserScanner
             // Packs the three selections into one word: pin 2 in bits 0-1, pin 1 in bits 2-3, pin
             // 9 from bit 4. The fields are not masked, so a value wider than 2 bits spills into
             // the next field.
-            uint value = (uint)(tempPin9 << 4 | tempPin1 << 2 | tempPin2);
+            uint value = tempPin9 << 4 | tempPin1 << 2 | tempPin2;
             RTC6Wrap.n_config_laser_signals(m_deviceNo, value);
         }
 
