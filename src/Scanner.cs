@@ -53,7 +53,7 @@ namespace AuroraLaserScanner
 
                 if (_scannerObj == null)
                 {
-                    Log.E(string.Format("ScannerObj is Null"), "DoActivate");
+                    Log.E("ScannerObj is Null", "DoActivate");
                     return -3000000;
                 }
 
@@ -61,12 +61,12 @@ namespace AuroraLaserScanner
                 // files are checked for existence.
                 if (string.IsNullOrEmpty(Config.CorrectionFile) || string.IsNullOrEmpty(Config.ProgramFile) || string.IsNullOrEmpty(Config.LaserCorrectionFile))
                 {
-                    Log.E(string.Format("File Path is Empty"), "DoActivate");
+                    Log.E("File Path is Empty", "DoActivate");
                     return -3000000;
                 }
                 if (!File.Exists(Config.CorrectionFile) || !File.Exists(Config.LaserCorrectionFile))
                 {
-                    Log.E(string.Format("File is not exist"), "DoActivate");
+                    Log.E("File is not exist", "DoActivate");
                     return -3000000;
                 }
 
@@ -76,7 +76,7 @@ namespace AuroraLaserScanner
 
                 if (returnCode != 0)
                 {
-                    Log.E(string.Format($"Initialize Error : {returnCode}"), "DoActivate");
+                    Log.E($"Initialize Error : {returnCode}", "DoActivate");
                     return -3000000;
                 }
             }
@@ -114,7 +114,7 @@ namespace AuroraLaserScanner
 
         public uint GetMarkingInfo()
         {
-            if (!IsActivated) {; return 0; }
+            if (!IsActivated) { return 0; }
             return _scannerObj.GetMarkingInfo();
         }
 
@@ -579,7 +579,6 @@ namespace AuroraLaserScanner
                             }
 
                             DataRow dataRow = dataTable.NewRow();
-                            int count = dataTable.Rows.Count;
                             // Raw counts are divided by ScaleXYFactor and rounded to 4 decimals.
                             // Example: 123456 / 10000 = 12.3456 mm. Part and Head get the same
                             // values, and the transition offset is always 0.
@@ -691,7 +690,7 @@ namespace AuroraLaserScanner
             {
                 // .zip 파일 생성
                 Directory.CreateDirectory(folderPath);
-                filePath = Path.Combine(folderPath, string.Format("{0}_{1}.zip", String.Format("LDDFileFormat"), DateTime.Now.ToString("yyyyMMdd_HHmmss")));
+                filePath = Path.Combine(folderPath, string.Format("{0}_{1}.zip", "LDDFileFormat", DateTime.Now.ToString("yyyyMMdd_HHmmss")));
                 using (FileStream zipToOpen = new FileStream(filePath, FileMode.Create))
                 {
                     using (ZipArchive archive = new ZipArchive(zipToOpen, ZipArchiveMode.Create))
@@ -711,7 +710,7 @@ namespace AuroraLaserScanner
             }
             catch(Exception e)
             {
-                Log.E(String.Format(e.Message), "SaveRecordZip");
+                Log.E(e.Message, "SaveRecordZip");
             }
 
         }

@@ -106,7 +106,7 @@ namespace AuroraLaserScanner
             RTC5Wrap.n_stop_execution(m_deviceNo);
             // Any running list is stopped first so that loading files and reconfiguring do not
             // clash with a job already running on the card.
-            Log.D(string.Format("[RTC5ScannerUnit] 스캐너 실행 강제 정지"));
+            Log.D("[RTC5ScannerUnit] 스캐너 실행 강제 정지");
 
             // Program 파일 로딩
             code = LoadProgramFile(config.ProgramFile);
@@ -145,7 +145,7 @@ namespace AuroraLaserScanner
 
             //Correction 파일 중 1번 Correction 파일을 Table로 설정.
             SelectCorrectionTable(1);
-            Log.D(string.Format("[RTC5ScannerUnit] Correction Table 설정"));
+            Log.D("[RTC5ScannerUnit] Correction Table 설정");
 
             // Program control 모드 설정.
             this.SetControlMode(config.ControlMode);
@@ -223,13 +223,13 @@ namespace AuroraLaserScanner
             {
                 int originPosx = 0, originPosy = 0, originPosz = 0;
                 RTC5Wrap.n_home_position_xyz(m_deviceNo, originPosx, originPosy, originPosz);
-                Log.D(string.Format("[RTC5ScannerUnit] 스캐너 X,Y,Z축 위치값 원점복귀"));
+                Log.D("[RTC5ScannerUnit] 스캐너 X,Y,Z축 위치값 원점복귀");
             }
             else
             {
                 int originPosx = 0, originPosy = 0;
                 RTC5Wrap.n_home_position(m_deviceNo, originPosx, originPosy);
-                Log.D(string.Format("[RTC5ScannerUnit] 스캐너 X,Y,Z축 위치값 원점복귀"));
+                Log.D("[RTC5ScannerUnit] 스캐너 X,Y,Z축 위치값 원점복귀");
             }
             
             // RotateCenter 넣어주는거 RotateCenter 설정( Tool에 따라서 OffsetModeRotate 함수를 안타는 구간이 있음.)
@@ -265,7 +265,7 @@ namespace AuroraLaserScanner
                     "ERROR CODE" + ":" + code.ToString()
                 );
             }
-            Log.D(string.Format("[RTC5ScannerUnit] Upload Transformation  작업 완료"));
+            Log.D("[RTC5ScannerUnit] Upload Transformation  작업 완료");
 
             //스캐너에 넣어준 설정 값 성공 시, 0을 리턴.
             return 0;
@@ -540,7 +540,7 @@ namespace AuroraLaserScanner
                 // The encoder counts are overwritten in place by the transform through the
                 // uploaded table, selected with mode 0 for XY; the returned code is not checked,
                 // so a failed transform still yields a position.
-                uint code = RTC5Wrap.transform(ref EncoderX, ref EncoderY, m_coordinationTransformPtr, 0);
+                RTC5Wrap.transform(ref EncoderX, ref EncoderY, m_coordinationTransformPtr, 0);
 
                 // Integer encoder counts are divided by the XY scale factor to give field units,
                 // the inverse of the scaling used when commanding jumps and marks.
@@ -572,7 +572,7 @@ namespace AuroraLaserScanner
 
                 // The Z count goes in as the first slot with the second slot zeroed, and transform
                 // mode 1 selects the Z path of the coordinate table.
-                uint code = RTC5Wrap.transform(ref EncoderZ[0], ref EncoderZ[1], m_coordinationTransformPtr, 1);
+                RTC5Wrap.transform(ref EncoderZ[0], ref EncoderZ[1], m_coordinationTransformPtr, 1);
 
                 // The transformed Z value is divided by 16 with integer division before scaling,
                 // so any remainder below 16 counts is dropped; for example 1615 becomes 100 before
@@ -805,8 +805,7 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void WaitForEncoderXMode(double position, eEncoderWaitThroughMode mode)
         {
-            double uperResolution = 0;
-            uperResolution = m_MarkingOnTheFlyEncoderResolutionX;
+            double uperResolution = m_MarkingOnTheFlyEncoderResolutionX;
 
             if (uperResolution == 0)
             {
@@ -821,9 +820,7 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void WaitForEncoderYMode(double position, eEncoderWaitThroughMode mode)
         {
-            double uperResolution = 0;
-
-            uperResolution = m_MarkingOnTheFlyEncoderResolutionY;
+            double uperResolution = m_MarkingOnTheFlyEncoderResolutionY;
 
             if (uperResolution == 0)
             {
@@ -971,8 +968,7 @@ namespace AuroraLaserScanner
         public override void SetFlyRotate(double encoderResolution)
         {
             // The rotation resolution is passed unscaled, unlike the linear fly factors.
-            double n_encoder_rot = encoderResolution;
-            RTC5Wrap.n_set_fly_rot(m_deviceNo, n_encoder_rot);
+            RTC5Wrap.n_set_fly_rot(m_deviceNo, encoderResolution);
         }
 
         /// <summary>
@@ -980,8 +976,7 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void SetFlyRotatePos(double encoderResolution)
         {
-            double n_encoder_rot = encoderResolution;
-            RTC5Wrap.n_set_fly_rot_pos(m_deviceNo, n_encoder_rot);
+            RTC5Wrap.n_set_fly_rot_pos(m_deviceNo, encoderResolution);
         }
 
         /// <summary>
@@ -1505,10 +1500,9 @@ namespace AuroraLaserScanner
             {
                 time = (uint)(period * 100);
             }
-            UInt32 pulses_uint = pulses;
             // 0:100(PowerRatio * 40.95) -> 0: 4095으로 맵핑함
             UInt32 para_uint = (UInt32)(powerValue * 40.95);
-            RTC5Wrap.n_para_laser_on_pulses_list(m_deviceNo, time, pulses_uint, para_uint);
+            RTC5Wrap.n_para_laser_on_pulses_list(m_deviceNo, time, pulses, para_uint);
         }
 
         /// <summary>
@@ -1735,8 +1729,7 @@ namespace AuroraLaserScanner
         /// </returns>
         public override uint ReadStatus()
         {
-            uint status = RTC5Wrap.n_read_status(m_deviceNo);
-            return status;
+            return RTC5Wrap.n_read_status(m_deviceNo);
         }
 
         /// <summary>
@@ -1802,9 +1795,8 @@ namespace AuroraLaserScanner
             // Convert.ToUInt32.
             uint n_transversal1 = Convert.ToUInt32(transversal * m_ScaleXYFactor);
             uint n_longitudinal1 = Convert.ToUInt32(longitudinal * m_ScaleXYFactor);
-            int n_shape1 = shape;
 
-            RTC5Wrap.n_set_wobbel_mode(m_deviceNo, n_transversal1, n_longitudinal1, frequency, n_shape1);
+            RTC5Wrap.n_set_wobbel_mode(m_deviceNo, n_transversal1, n_longitudinal1, frequency, shape);
         }
 
         /// <summary>

@@ -95,7 +95,7 @@ namespace AuroraLaserScanner
 
             // 스캐너 실행 강제 정지
             RTC6Wrap.n_stop_execution(m_deviceNo);
-            Log.D(string.Format("[RTC6ScannerUnit] 스캐너 실행 강제 정지"), "Initialize");
+            Log.D("[RTC6ScannerUnit] 스캐너 실행 강제 정지", "Initialize");
 
             // Load RTC6 Program File
             errCode = LoadProgramFile(config.ProgramFile);
@@ -148,7 +148,7 @@ namespace AuroraLaserScanner
 
             // Correction Table 1 선택
             SelectCorrectionTable(1);
-            Log.D(string.Format("[RTC6ScannerUnit] Correction Table 설정"), "Initialize");
+            Log.D("[RTC6ScannerUnit] Correction Table 설정", "Initialize");
 
             // Set Control Mode
             SetControlMode(config.ControlMode);
@@ -220,14 +220,14 @@ namespace AuroraLaserScanner
             {
                 //scanner z axis home position,2D zScanner's current position value
                 RTC6Wrap.n_home_position_xyz(m_deviceNo, (int)CommandPosX, (int)CommandPosY, (int)CommandPosZ);
-                Log.D(string.Format("[RTC6ScannerUnit] 스캐너 X,Y,Z축 위치값 원점복귀"), "Initialize");
+                Log.D("[RTC6ScannerUnit] 스캐너 X,Y,Z축 위치값 원점복귀", "Initialize");
             }
             // Use 3D Mode를 사용하지 않는 경우
             else
             {
                 // Go to position 0,0
                 RTC6Wrap.n_home_position(m_deviceNo, (int)CommandPosX, (int)CommandPosY);
-                Log.D(string.Format("[RTC6ScannerUnit] 스캐너 X,Y,Z축 위치값 원점복귀"), "Initialize");
+                Log.D("[RTC6ScannerUnit] 스캐너 X,Y,Z축 위치값 원점복귀", "Initialize");
             }
 
             // Set Ration Center
@@ -252,7 +252,7 @@ namespace AuroraLaserScanner
             {
                 throw new Exception(string.Format("ERR_SCANNER_FAIL_TO_UPLOAD_TRANSFORM;ERROR CODE:{0}", errCode));
             }
-            Log.D(string.Format("[RTC6ScannerUnit] Upload Transformation  작업 완료"), "Initialize");
+            Log.D("[RTC6ScannerUnit] Upload Transformation  작업 완료", "Initialize");
 
 
             return (int)ScannerError.OK;
@@ -482,7 +482,7 @@ namespace AuroraLaserScanner
                 int tempEncY = RTC6Wrap.n_get_value(m_deviceNo, 2);
 
                 // The values read above are mapped in place by transform().
-                uint err = RTC6Wrap.transform(ref tempEncX, ref tempEncY, m_coordinationTransformPtr, 0);
+                RTC6Wrap.transform(ref tempEncX, ref tempEncY, m_coordinationTransformPtr, 0);
 
                 x = tempEncX / m_ScaleXYFactor;
                 y = tempEncY / m_ScaleXYFactor;
@@ -714,9 +714,7 @@ namespace AuroraLaserScanner
 
         public override void WaitForEncoderXMode(double position, eEncoderWaitThroughMode mode)
         {
-            double encoderResolution = 0.0;
-
-            encoderResolution = m_MarkingOnTheFlyEncoderResolutionX;
+            double encoderResolution = m_MarkingOnTheFlyEncoderResolutionX;
 
             if (encoderResolution == 0)
             {
@@ -731,9 +729,7 @@ namespace AuroraLaserScanner
 
         public override void WaitForEncoderYMode(double position, eEncoderWaitThroughMode mode)
         {
-            double encoderResolution = 0.0;
-
-            encoderResolution = m_MarkingOnTheFlyEncoderResolutionY;
+            double encoderResolution = m_MarkingOnTheFlyEncoderResolutionY;
 
             if (encoderResolution == 0)
             {
@@ -869,15 +865,13 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void SetFlyRotate(double encoderResolution)
         {
-            double value = encoderResolution;
-            RTC6Wrap.n_set_fly_rot(m_deviceNo, value);
+            RTC6Wrap.n_set_fly_rot(m_deviceNo, encoderResolution);
 
         }
 
         public override void SetFlyRotatePos(double encoderResolution)
         {
-            double value = encoderResolution;
-            RTC6Wrap.n_set_fly_rot_pos(m_deviceNo, value);
+            RTC6Wrap.n_set_fly_rot_pos(m_deviceNo, encoderResolution);
         }
 
         /// <summary>
@@ -939,8 +933,7 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void InitFly2D(int offsetX = 0, int offsetY = 0)
         {
-            uint value = 0;
-            RTC6Wrap.n_init_fly_2d(m_deviceNo, offsetX, offsetY, value);
+            RTC6Wrap.n_init_fly_2d(m_deviceNo, offsetX, offsetY, 0);
         }
 
         public override void SimulateEncoder(uint EncoderNo)
@@ -1219,10 +1212,9 @@ namespace AuroraLaserScanner
                 tempPeriod = (uint)(period * 100);
             }
 
-            uint tempPulses = pulses;
             uint power = (uint)(powerValue * 40.95);
 
-            RTC6Wrap.n_para_laser_on_pulses_list(m_deviceNo, tempPeriod, tempPulses, power);
+            RTC6Wrap.n_para_laser_on_pulses_list(m_deviceNo, tempPeriod, pulses, power);
         }
 
         public override void ParaMarkAbs(double x, double y, float power)
@@ -1332,9 +1324,8 @@ namespace AuroraLaserScanner
             }
             uint tempTransversal = Convert.ToUInt32( (transversal * m_ScaleXYFactor));
             uint tempLongitudinal = Convert.ToUInt32((longitudinal * m_ScaleXYFactor));
-            int temShape = shape;
 
-            RTC6Wrap.n_set_wobbel_mode(m_deviceNo, tempTransversal, tempLongitudinal, frequency, temShape);
+            RTC6Wrap.n_set_wobbel_mode(m_deviceNo, tempTransversal, tempLongitudinal, frequency, shape);
         }
 
         public override void SetWobbelDirection(int dX, int dY)
