@@ -172,7 +172,7 @@ namespace AuroraLaserScanner
             Log.D(string.Format("[RTC5ScannerUnit] Ehternet 연결 끊김 설정(Value:{0})", config.EthernetConfigLinkLoss));
 
             // Scanner ouput로 나가는 Port 갯수 설정(0~4);
-            for (uint i = 0; i < 5; i++)
+            for (uint i = 0; i < PORT_COUNT; i++)
             {
                 RTC5Wrap.n_set_port_default(m_deviceNo, i, 0);
                 Log.D(string.Format("[RTC5ScannerUnit] {0}번 Port 값 초기화", i + 1));
@@ -874,10 +874,10 @@ namespace AuroraLaserScanner
 
             // The clamp bounds equal the full int range, so it leaves every int unchanged, and
             // out-of-range doubles already throw in Convert.ToInt32 above.
-            minEncX = CutValue(minEncX, (-1) * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            maxEncX = CutValue(maxEncX, (-1) * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            minEncY = CutValue(minEncY, (-1) * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            maxEncY = CutValue(maxEncY, (-1) * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
+            minEncX = CutValue(minEncX, int.MinValue, int.MaxValue);
+            maxEncX = CutValue(maxEncX, int.MinValue, int.MaxValue);
+            minEncY = CutValue(minEncY, int.MinValue, int.MaxValue);
+            maxEncY = CutValue(maxEncY, int.MinValue, int.MaxValue);
 
             RTC5Wrap.n_wait_for_encoder_in_range(m_deviceNo, minEncX, maxEncX, minEncY, maxEncY);
         }
@@ -892,10 +892,10 @@ namespace AuroraLaserScanner
             int minRotY = Convert.ToInt32(minY / 360.0 * m_MarkingOnTheFlyEncoderResolutionRotate);
             int maxRotY = Convert.ToInt32(maxY / 360.0 * m_MarkingOnTheFlyEncoderResolutionRotate);
 
-            minRotX = CutValue(minRotX, (-1) * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            maxRotX = CutValue(maxRotX, (-1) * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            minRotY = CutValue(minRotY, (-1) * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            maxRotY = CutValue(maxRotY, (-1) * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
+            minRotX = CutValue(minRotX, int.MinValue, int.MaxValue);
+            maxRotX = CutValue(maxRotX, int.MinValue, int.MaxValue);
+            minRotY = CutValue(minRotY, int.MinValue, int.MaxValue);
+            maxRotY = CutValue(maxRotY, int.MinValue, int.MaxValue);
 
             RTC5Wrap.n_wait_for_encoder_in_range(m_deviceNo, minRotX, maxRotX, minRotY, maxRotY);
         }

@@ -175,7 +175,7 @@ namespace AuroraLaserScanner
             Log.D(string.Format("[RTC6ScannerUnit] Ehternet 연결 끊김 설정(Value:{0})", config.EthernetConfigLinkLoss), "Initialize");
 
             // Port값 초기화
-            for (uint i = 0; i < 5; i++)
+            for (uint i = 0; i < PORT_COUNT; i++)
             {
                 RTC6Wrap.n_set_port_default(m_deviceNo, i, 0);
                 Log.D(string.Format("[RTC6ScannerUnit] {0}번 Port 값 초기화", i + 1), "Initialize");
@@ -787,10 +787,10 @@ namespace AuroraLaserScanner
 
             // The clamp bounds are the full int range, so they have no effect on values that are
             // already int.
-            tickMinX = CutValue(tickMinX, -1 * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            tickMaxX = CutValue(tickMaxX, -1 * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            tickMinY = CutValue(tickMinY, -1 * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            tickMaxY = CutValue(tickMaxY, -1 * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
+            tickMinX = CutValue(tickMinX, int.MinValue, int.MaxValue);
+            tickMaxX = CutValue(tickMaxX, int.MinValue, int.MaxValue);
+            tickMinY = CutValue(tickMinY, int.MinValue, int.MaxValue);
+            tickMaxY = CutValue(tickMaxY, int.MinValue, int.MaxValue);
 
             RTC6Wrap.n_wait_for_encoder_in_range(m_deviceNo, tickMinX, tickMaxX, tickMinY,tickMaxY);
 
@@ -804,10 +804,10 @@ namespace AuroraLaserScanner
             int tickMinY = Convert.ToInt32(minY / 360.0  * m_MarkingOnTheFlyEncoderResolutionRotate);
             int tickMaxY = Convert.ToInt32(maxY / 360.0  * m_MarkingOnTheFlyEncoderResolutionRotate);
 
-            tickMinX = CutValue(tickMinX, -1 * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            tickMaxX = CutValue(tickMaxX, -1 * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            tickMinY = CutValue(tickMinY, -1 * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
-            tickMaxY = CutValue(tickMaxY, -1 * (int)Math.Pow(2, 31), (int)Math.Pow(2, 31) - 1);
+            tickMinX = CutValue(tickMinX, int.MinValue, int.MaxValue);
+            tickMaxX = CutValue(tickMaxX, int.MinValue, int.MaxValue);
+            tickMinY = CutValue(tickMinY, int.MinValue, int.MaxValue);
+            tickMaxY = CutValue(tickMaxY, int.MinValue, int.MaxValue);
 
             RTC6Wrap.n_wait_for_encoder_in_range(m_deviceNo, tickMinX, tickMaxX, tickMinY, tickMaxY);
         }
