@@ -170,11 +170,11 @@ namespace AuroraLaserScanner
             _scannerObj.SetLaserPulseCtrl(periodHz,laserPulse);
         }
 
-        public void SetStandby(uint periodkHz, uint laserPulseWidthUs)
+        public void SetStandby(uint periodHz, uint laserPulseWidthUs)
         {
             if (!IsActivated) { return; }
 
-            _scannerObj.SetStandby(periodkHz, laserPulseWidthUs);
+            _scannerObj.SetStandby(periodHz, laserPulseWidthUs);
         }
 
         public void LaserOnList(double interval)
@@ -369,10 +369,10 @@ namespace AuroraLaserScanner
             _scannerObj.SetWobbelMode(wobbelEnable, transversal, longitudinal, frequency, shape);
         }
 
-        public void SetWobbelVector(double tansversal, double longitudinal, uint period, float power)
+        public void SetWobbelVector(double transversal, double longitudinal, uint period, float power)
         {
             if (!IsActivated) { return; }
-            _scannerObj.SetWobbelVector(tansversal, longitudinal, period, power);
+            _scannerObj.SetWobbelVector(transversal, longitudinal, period, power);
         }
 
         public void ParaJumpAbs(double x, double y, float power)
@@ -463,11 +463,11 @@ namespace AuroraLaserScanner
         /// 1, with columns named after the four configured record signals. The millisecond
         /// timestamp keeps saves within the same second from colliding.
         /// </summary>
-        public void SaveRecord(string str1)
+        public void SaveRecord(string name)
         {
             string path = System.Configuration.ConfigurationManager.AppSettings.Get("DATA_PATH");
             string folderPath = Path.Combine(path, "_device", "_scanner", "Record");
-            string filePath = folderPath + string.Format("\\{0}_{1}.csv", str1, DateTime.Now.ToString("yyyyMMdd_HHmmss.fff"));
+            string filePath = folderPath + string.Format("\\{0}_{1}.csv", name, DateTime.Now.ToString("yyyyMMdd_HHmmss.fff"));
             uint SMState;
             uint pCount;
 
@@ -516,14 +516,14 @@ namespace AuroraLaserScanner
         /// Overload that can write the coordinate layout instead of the plain signal table.
         /// Channels 1 and 2 are treated as X and Y positions, and channel 3 as the laser state.
         /// </summary>
-        public void SaveRecord(string str1, bool isRecordLDD, List<int> MetaDataWeldCoordinateID, int iCoordinateID)
+        public void SaveRecord(string name, bool isRecordLDD, List<int> MetaDataWeldCoordinateID, int iCoordinateID)
         {
             string path = System.Configuration.ConfigurationManager.AppSettings.Get("DATA_PATH");
             string folderPath = Path.Combine(path, "_device", "_scanner", "Record");
-            string filePath = folderPath + string.Format("\\{0}_{1}.csv", str1, DateTime.Now.ToString("yyyyMMdd_HHmmss.fff"));
+            string filePath = folderPath + string.Format("\\{0}_{1}.csv", name, DateTime.Now.ToString("yyyyMMdd_HHmmss.fff"));
             uint SMState;
             uint pCount = 0;
-            int LasetOnState = 0;
+            int LaserOnState = 0;
             int CoordinateIDIdx = 0;
 
             _scannerObj.Measurement_status(out SMState, out pCount);
@@ -549,7 +549,7 @@ namespace AuroraLaserScanner
                 if (isRecordLDD)
                 {
                     folderPath = Path.Combine(path, "_device", "_scanner", "Record", "Coordinate");
-                    filePath = folderPath + string.Format("\\{0}_{1}.csv", str1, DateTime.Now.ToString("yyyyMMdd_HHmmss.fff"));
+                    filePath = folderPath + string.Format("\\{0}_{1}.csv", name, DateTime.Now.ToString("yyyyMMdd_HHmmss.fff"));
                     dataTable.Columns.Add(new DataColumn("Sequence ID", typeof(int)));
                     dataTable.Columns.Add(new DataColumn("Weld ID", typeof(int)));
                     dataTable.Columns.Add(new DataColumn("Laser State(ON:1/OFF:0)", typeof(int)));
@@ -568,13 +568,13 @@ namespace AuroraLaserScanner
                     {
                         if (Source3[i] == 0)
                         {
-                            LasetOnState = Source3[i];
+                            LaserOnState = Source3[i];
                         }
                         else
                         {
-                            if (LasetOnState == 0)
+                            if (LaserOnState == 0)
                             {
-                                LasetOnState = Source3[i];
+                                LaserOnState = Source3[i];
                                 CoordinateIDIdx += 1;
                             }
 
@@ -665,11 +665,11 @@ namespace AuroraLaserScanner
         /// Writes every row stacked since the last InitializeRecord. The table is not cleared
         /// afterwards, so a second save repeats the same rows.
         /// </summary>
-        public void SaveStackRecord(string str1)
+        public void SaveStackRecord(string name)
         {
             string path = System.Configuration.ConfigurationManager.AppSettings.Get("DATA_PATH");
             string folderPath = Path.Combine(path, "_device", "_scanner", "Record");
-            string filePath = folderPath + string.Format("\\{0}_{1}.csv", str1, DateTime.Now.ToString("yyyyMMdd_HHmmss.fff"));
+            string filePath = folderPath + string.Format("\\{0}_{1}.csv", name, DateTime.Now.ToString("yyyyMMdd_HHmmss.fff"));
 
             CSVUtils.ExportToCSV(filePath, m_dataTable);
         }

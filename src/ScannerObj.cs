@@ -318,7 +318,7 @@ namespace AuroraLaserScanner
 
         public abstract void SetLaserPulseCtrl(uint periodHz, uint laserPulseLength);
 
-        public abstract void SetStandby(uint periodkHz, uint laserPulseWidthUs);
+        public abstract void SetStandby(uint periodHz, uint laserPulseWidthUs);
 
         public abstract void SetLaserMode(eLaserMode mode);
 
@@ -369,11 +369,11 @@ namespace AuroraLaserScanner
 
         public abstract void GetWaveForm(uint channel, uint number, out int[] data);
 
-        public abstract void SetWobbelMode(bool wobbelEnable, double tansversal, double longitudinal, double frequency, int mode);
+        public abstract void SetWobbelMode(bool wobbelEnable, double transversal, double longitudinal, double frequency, int mode);
 
         public abstract void SetWobbelDirection(int dX, int dY);
 
-        public abstract void SetWobbelVector(double tansversal, double longitudinal, uint period, float power);
+        public abstract void SetWobbelVector(double transversal, double longitudinal, uint period, float power);
 
         public abstract void ConfigLaserSignal(eLaserSignal pin2, eLaserSignal pin1, eLaserSignal pin9);
 

@@ -325,8 +325,8 @@ namespace AuroraLaserScanner
         /// <summary>
         /// 스캐너의 상대 점프 좌표를 설정하는 함수.
         /// </summary>
-        /// <param name="offset_x">현재 위치로 부터 이동할  x 좌표.</param>
-        /// <param name="offset_y">현재 위치로 부터 이동할  y 좌표.</param>
+        /// <param name="x">현재 위치로 부터 이동할  x 좌표.</param>
+        /// <param name="y">현재 위치로 부터 이동할  y 좌표.</param>
         public override void JumpRel(double x, double y, eFunctionType type = eFunctionType.COMMAND)
         {
             // The tracked position is advanced before the command is sent in both modes, so it
@@ -355,8 +355,8 @@ namespace AuroraLaserScanner
         /// <summary>
         /// 스캐너의 상대 점프 좌표를 설정하는 함수.
         /// </summary>
-        /// <param name="offset_x">현재 위치로 부터 이동할  x 좌표.</param>
-        /// <param name="offset_y">현재 위치로 부터 이동할  y 좌표.</param>
+        /// <param name="x">현재 위치로 부터 이동할  x 좌표.</param>
+        /// <param name="y">현재 위치로 부터 이동할  y 좌표.</param>
         public override void JumpRel3D(double x, double y, double z, eFunctionType type = eFunctionType.COMMAND)
         {
             CommandPosX += x;
@@ -385,10 +385,10 @@ namespace AuroraLaserScanner
         /// 스캐너의 마킹동작을 하는 함수.
         /// ex) MarkAbs(1.0, 10.0);
         /// </summary>
-        /// <param name="markX"> 
+        /// <param name="x"> 
         /// 마킹을 시작 하는 x 좌표.
         /// </param>
-        /// <param name="markY"> 
+        /// <param name="y"> 
         /// 마킹 점프를 시작 하는 y 좌표.
         /// </param>
         public override void MarkAbs(double x, double y)
@@ -406,10 +406,10 @@ namespace AuroraLaserScanner
         /// 스캐너의 상대 마킹동작을 하는 함수.
         /// ex) MarkRel(1.0, 10.0);
         /// </summary>
-        /// <param name="markX"> 
+        /// <param name="x"> 
         /// 마킹을 시작 하는 점프 x 좌표.
         /// </param>
-        /// <param name="markY"> 
+        /// <param name="y"> 
         /// 마킹을 시작 하는  y 좌표.
         /// </param>
         public override void MarkRel(double x, double y)
@@ -805,13 +805,13 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void WaitForEncoderXMode(double position, eEncoderWaitThroughMode mode)
         {
-            double uperResolution = m_MarkingOnTheFlyEncoderResolutionX;
+            double encoderResolution = m_MarkingOnTheFlyEncoderResolutionX;
 
-            if (uperResolution == 0)
+            if (encoderResolution == 0)
             {
                 throw new DivideByZeroException("Encoder resolution value is 0");
             }
-            int posX = Convert.ToInt32(position * 1000.0f / uperResolution);
+            int posX = Convert.ToInt32(position * 1000.0f / encoderResolution);
             RTC5Wrap.n_wait_for_encoder_mode(m_deviceNo, posX, 0, (int)mode);
         }
 
@@ -820,13 +820,13 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void WaitForEncoderYMode(double position, eEncoderWaitThroughMode mode)
         {
-            double uperResolution = m_MarkingOnTheFlyEncoderResolutionY;
+            double encoderResolution = m_MarkingOnTheFlyEncoderResolutionY;
 
-            if (uperResolution == 0)
+            if (encoderResolution == 0)
             {
                 throw new DivideByZeroException("Encoder resolution value is 0");
             }
-            int posY = Convert.ToInt32(position * 1000.0f / uperResolution);
+            int posY = Convert.ToInt32(position * 1000.0f / encoderResolution);
             RTC5Wrap.n_wait_for_encoder_mode(m_deviceNo, posY, 1, (int)mode);
         }
 
@@ -835,28 +835,28 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void WaitForEncoderMode(double position, uint encoderNo, eEncoderWaitThroughMode mode)
         {
-            double uperResolution = 0;
+            double encoderResolution = 0;
 
             // Only encoder numbers 0 and 1 are accepted, since only X and Y resolutions exist to
             // scale with.
             if (encoderNo == 0)
             {
-                uperResolution = m_MarkingOnTheFlyEncoderResolutionX;
+                encoderResolution = m_MarkingOnTheFlyEncoderResolutionX;
             }
             else if (encoderNo == 1)
             {
-                uperResolution = m_MarkingOnTheFlyEncoderResolutionY;
+                encoderResolution = m_MarkingOnTheFlyEncoderResolutionY;
             }
             else
             {
                 throw new Exception("Encoder Number is incorrect");
             }
 
-            if (uperResolution == 0)
+            if (encoderResolution == 0)
             {
                 throw new DivideByZeroException("Encoder resolution value is 0");
             }
-            int pos = Convert.ToInt32(position * 1000.0f / uperResolution);
+            int pos = Convert.ToInt32(position * 1000.0f / encoderResolution);
             RTC5Wrap.n_wait_for_encoder_mode(m_deviceNo, pos, encoderNo, (int)mode);
         }
 
@@ -1038,10 +1038,10 @@ namespace AuroraLaserScanner
         /// </param>
         public override void ParkPosition(double posX, double posY, eParkType type = eParkType.VirtualImage)
         {
-            int param1 = Convert.ToInt32(posX * m_ScaleXYFactor);
-            int param2 = Convert.ToInt32(posY * m_ScaleXYFactor);
+            int posX1 = Convert.ToInt32(posX * m_ScaleXYFactor);
+            int posY1 = Convert.ToInt32(posY * m_ScaleXYFactor);
 
-            RTC5Wrap.n_park_position(m_deviceNo, (uint)type, param1, param2);
+            RTC5Wrap.n_park_position(m_deviceNo, (uint)type, posX1, posY1);
         }
 
         /// <summary>
@@ -1062,10 +1062,10 @@ namespace AuroraLaserScanner
         /// </param>
         public override void ParkReturn(double posX, double posY, eParkType type = eParkType.VirtualImage)
         {
-            int param1 = Convert.ToInt32(posX * m_ScaleXYFactor);
-            int param2 = Convert.ToInt32(posY * m_ScaleXYFactor);
+            int posX1 = Convert.ToInt32(posX * m_ScaleXYFactor);
+            int posY1 = Convert.ToInt32(posY * m_ScaleXYFactor);
 
-            RTC5Wrap.n_park_return(m_deviceNo, (uint)type, param1, param2);
+            RTC5Wrap.n_park_return(m_deviceNo, (uint)type, posX1, posY1);
         }
 
         /// <summary>
@@ -1275,7 +1275,7 @@ namespace AuroraLaserScanner
         /// Output on X1 (PORT_1) the laser on signal and on X2 (PORT_2) the laser off signal.
         /// Output on X9 (PORT_9) the laser pulse train.
         /// </summary>
-        /// <param name="PeriodHz">
+        /// <param name="periodHz">
         /// Period Value(Hz) - if the end frequency value is over 500(Hz) value, the laser pulse value is occurred.
         /// </param>
         /// <param name="laserPulseLength">
@@ -1309,16 +1309,14 @@ namespace AuroraLaserScanner
         /// <summary>
         /// 레이저의 대기모드에서의 펄스 주기 및 펄스 폭의 기간을 설정하는 함수.
         /// </summary>
-        /// <param name="periodkHz">
+        /// <param name="periodHz">
         /// 펄스 주기값 .
         /// </param>
         /// <param name="laserPulseWidthUs">
         /// 펄스 주기 폭.
         /// </param>
-        public override void SetStandby(uint periodkHz, uint laserPulseWidthUs)
+        public override void SetStandby(uint periodHz, uint laserPulseWidthUs)
         {
-            uint periodHz = periodkHz;
-
             uint
                 half_period = (uint)((32.0 / (double)periodHz) * 1000000),
                 pulse_length = laserPulseWidthUs * 64;
@@ -1642,7 +1640,7 @@ namespace AuroraLaserScanner
         /// <summary>
         /// 게이트로 이루어진 파형으로 설계한 마킹 파형을 세팅하는 함수.
         /// </summary>
-        /// <param name="port">
+        /// <param name="portNo">
         /// 포트 넘버.(PORT10, 12, 14를 이용해야함.) by RTC5
         /// </param>
         /// <param name="value">
@@ -1816,7 +1814,7 @@ namespace AuroraLaserScanner
         /// <summary>
         /// Wobbel Setting Vector Value
         /// </summary>
-        /// <param name="tansversal">
+        /// <param name="transversal">
         /// 정확히 잘 모름.
         /// </param>
         /// <param name="longitudinal">
@@ -1828,9 +1826,9 @@ namespace AuroraLaserScanner
         /// <param name="power">
         /// 정확히 잘 모름. 
         /// </param>
-        public override void SetWobbelVector(double tansversal, double longitudinal, uint period, float power)
+        public override void SetWobbelVector(double transversal, double longitudinal, uint period, float power)
         {
-            RTC5Wrap.n_set_wobbel_vector(m_deviceNo, tansversal, longitudinal, period, power);
+            RTC5Wrap.n_set_wobbel_vector(m_deviceNo, transversal, longitudinal, period, power);
         }
 
         /// <summary>

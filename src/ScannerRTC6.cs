@@ -1061,21 +1061,21 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void SetLaserTiming(uint periodHz,double laser1PulseWidthUs, double laser2PulseWidthUs)
         {
-            uint periodUs;
+            uint halfPeriod;
             uint laser1PulseWidthBits;
             uint laser2PulseWidthBits;
 
-            periodUs = (uint)((32 / (double)periodHz) * 1000000);
+            halfPeriod = (uint)((32 / (double)periodHz) * 1000000);
             laser1PulseWidthBits = (uint)(laser1PulseWidthUs * 64);
             laser2PulseWidthBits = (uint)(laser2PulseWidthUs * 64);
 
-            RTC6Wrap.n_set_laser_timing(m_deviceNo, periodUs, laser1PulseWidthBits, laser2PulseWidthBits, 1);
+            RTC6Wrap.n_set_laser_timing(m_deviceNo, halfPeriod, laser1PulseWidthBits, laser2PulseWidthBits, 1);
         }
 
         public override void SetLaserPulse(uint periodHz, uint laserPulseLength)
         {
-            uint periodUs = (uint)((32 / (double)periodHz) * 1000000);
-            RTC6Wrap.n_set_laser_pulses(m_deviceNo, periodUs, laserPulseLength * 64);
+            uint halfPeriod = (uint)((32 / (double)periodHz) * 1000000);
+            RTC6Wrap.n_set_laser_pulses(m_deviceNo, halfPeriod, laserPulseLength * 64);
         }
 
         /// <summary>
@@ -1083,26 +1083,26 @@ namespace AuroraLaserScanner
         /// </summary>
         public override void SetLaserPulseCtrl(uint periodHz, uint laserPulseLength)
         {
-            uint periodUs;
+            uint halfPeriod;
             uint laserPulseWidthBits;
 
-            periodUs = (uint)((32 / (double)periodHz) * 1000000);
+            halfPeriod = (uint)((32 / (double)periodHz) * 1000000);
             laserPulseWidthBits = laserPulseLength * 64;
 
-            RTC6Wrap.n_set_laser_pulses_ctrl(m_deviceNo,periodUs, laserPulseWidthBits);
+            RTC6Wrap.n_set_laser_pulses_ctrl(m_deviceNo,halfPeriod, laserPulseWidthBits);
         }
 
         public override void SetStandby(uint periodHz, uint laserPulseWidthUs)
         {
-            uint periodUs;
+            uint halfPeriod;
             uint laserPulseWidthBits;
 
             // Uses the same 1/64 us encoding as SetLaserTiming. The uint multiplication here can
             // wrap for very large widths.
-            periodUs = (uint)((32 / (double)periodHz) * 1000000);
+            halfPeriod = (uint)((32 / (double)periodHz) * 1000000);
             laserPulseWidthBits = laserPulseWidthUs * 64;
 
-            RTC6Wrap.n_set_standby(m_deviceNo, periodUs, laserPulseWidthBits);
+            RTC6Wrap.n_set_standby(m_deviceNo, halfPeriod, laserPulseWidthBits);
         }
 
         public override void SetLaserMode(eLaserMode mode)
@@ -1333,9 +1333,9 @@ namespace AuroraLaserScanner
             RTC6Wrap.n_set_wobbel_direction(m_deviceNo, dX, dY);
         }
 
-        public override void SetWobbelVector(double tansversal, double longitudinal, uint period, float power)
+        public override void SetWobbelVector(double transversal, double longitudinal, uint period, float power)
         {
-            RTC6Wrap.n_set_wobbel_vector(m_deviceNo, tansversal, longitudinal, period, power);
+            RTC6Wrap.n_set_wobbel_vector(m_deviceNo, transversal, longitudinal, period, power);
         } 
 
         public override void ConfigLaserSignal(eLaserSignal pin2, eLaserSignal pin1, eLaserSignal pin9)

@@ -361,7 +361,7 @@ namespace AuroraLaserScanner
         {
         }
 
-        public override void SetStandby(uint periodkHz, uint laserPulseWidthUs)
+        public override void SetStandby(uint periodHz, uint laserPulseWidthUs)
         {
         }
 
@@ -429,7 +429,7 @@ namespace AuroraLaserScanner
         {
         }
 
-        public override void SetWobbelMode(bool wobbelEnable, double tansversal, double longitudinal, double frequency, int mode)
+        public override void SetWobbelMode(bool wobbelEnable, double transversal, double longitudinal, double frequency, int mode)
         {
         }
 
@@ -437,7 +437,7 @@ namespace AuroraLaserScanner
         {
         }
 
-        public override void SetWobbelVector(double tansversal, double longitudinal, uint period, float power)
+        public override void SetWobbelVector(double transversal, double longitudinal, uint period, float power)
         {
         }
 
